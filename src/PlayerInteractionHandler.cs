@@ -15,7 +15,7 @@ public class PlayerInteractionHandler : MonoBehaviour
     public string InteractionObjectType;
 
     public GameObject InteractedWorker;
-    public int HoldedObjectIndex;
+    public int HoldedObjectIndex = -1;   // -1: no part held
     public List<Sprite> ItemSprites;
     void Start()
     {

@@ -36,9 +36,9 @@ public class WorkerProblemHandler : MonoBehaviour
         }
         else if(_isProblemOccured && ProblemTime.value>=1)
         {
-            // An expired fault adds 0.01 stress every frame until fixed, so the effect depends on
-            // frame rate.
-            PlayerPrefs.SetFloat("Stress", PlayerPrefs.GetFloat("Stress")+0.01f);
+            // An expired fault adds 0.6 stress a second (0.01 a frame at 60 frames a second) until
+            // fixed, and none while paused.
+            PlayerPrefs.SetFloat("Stress", PlayerPrefs.GetFloat("Stress")+0.6f*Time.deltaTime);
         }
     }
 
@@ -61,7 +61,7 @@ public class WorkerProblemHandler : MonoBehaviour
     public void CloseProblemPopUp()
     {
         _isProblemOccured = false;
-        // The timer value is not reset here, so the next fault starts from where this one stopped.
+        ProblemTime.value = 0;
         ProblemTime.gameObject.SetActive(false);
         transform.GetChild(0).gameObject.SetActive(false);
     }
