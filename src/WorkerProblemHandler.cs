@@ -50,11 +50,10 @@ public class WorkerProblemHandler : MonoBehaviour
             ProblemTime.gameObject.SetActive(true);
             // ErrorSprites order must match Problems, because the same index names the fault and
             // picks its sprite.
-            int ProblemNumber = Random.Range(0,ErrorSprites.Count);
-            ActiveProblemIndex = ProblemNumber;
-            Debug.Log($"{(Problems)ProblemNumber} has been occured");
+            ActiveProblemIndex = Random.Range(0,ErrorSprites.Count);
+            Debug.Log($"{(Problems)ActiveProblemIndex} has been occured");
             transform.GetChild(0).gameObject.SetActive(true);
-            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = ErrorSprites[ProblemNumber];
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = ErrorSprites[ActiveProblemIndex];
             _isProblemOccured=true;      
         }
     }
